@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Held by GamePlayManager.lm; nothing calls it.
+/// </summary>
+public class LevelManager : MonoBehaviour {
+}
