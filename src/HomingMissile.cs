@@ -49,9 +49,8 @@ public class HomingMissile : MonoBehaviour
     public void Fire()
     {
         AudioSource.PlayClipAtPoint(missileClip, transform.position);
-        // The values compared are squared distances, so with missileRange 100 the real search
-        // radius is 10 units.
-        float shortestDistance = missileRange;
+        // The values compared are squared distances, so the range is squared too.
+        float shortestDistance = missileRange * missileRange;
         GameObject[] gos;
         gos = GameObject.FindGameObjectsWithTag("target");
         foreach (GameObject go in gos)
