@@ -149,7 +149,7 @@ public class DestinationPoint : MonoBehaviour
 				}
 				if (GameConstants.activeLevel == 2) {
 					gpm.fadeIn (1.5f);
-					Invoke ("level2DumpTruck", 1.2f);
+					Invoke ("level3DumpTruck", 1.2f);
 				}
 				if (GameConstants.activeLevel == 4) {
 					gpm.dialogScript.showDialogBox ("Now Dump All the Stone Gravel on the Destroyed Road");
