@@ -56,6 +56,7 @@ public class GamePlayManager : MonoBehaviour
     public GameObject loadingBar;
     public GameObject robotBtn, carBtn, horceBtn;
     public GameObject missile;
+    public GameObject grenade;
     public Button missileBtn;
     public GameObject missilePOS;
     public Slider health;
@@ -229,9 +230,7 @@ public class GamePlayManager : MonoBehaviour
                     playerControls.SetActive(true);
                     GameConstants.activeCharacter = 1;
                     playerRobot.transform.position = player.gameObject.transform.position;
-                    // These are quaternion components, not Euler angles, so they are small numbers
-                    // near 0 and 1, not degrees.
-                    playerRobot.transform.localEulerAngles = new Vector3(player.gameObject.transform.rotation.x, player.gameObject.transform.rotation.y, 0);
+                    playerRobot.transform.localEulerAngles = new Vector3(player.gameObject.transform.eulerAngles.x, player.gameObject.transform.eulerAngles.y, 0);
 
 
                     //Trans form UI robot horse care
@@ -301,16 +300,15 @@ public class GamePlayManager : MonoBehaviour
 
     public void forceEffect(GameObject obj)
     {
-        // The sphere is centred on this manager's own transform, not on obj; every rigidbody
-        // within 5 units becomes non-kinematic and is pushed.
-        Collider[] col = Physics.OverlapSphere(transform.position, 5);
+        // Every rigidbody within 5 units of obj becomes non-kinematic and is pushed away from it.
+        Collider[] col = Physics.OverlapSphere(obj.transform.position, 5);
         foreach (Collider near in col)
         {
             Rigidbody rig = near.GetComponent<Rigidbody>();
             if (rig != null)
             {
                 rig.isKinematic = false;
-                rig.AddExplosionForce(1000, transform.position, 5);
+                rig.AddExplosionForce(1000, obj.transform.position, 5);
             }
         }
     }
@@ -327,6 +325,12 @@ public class GamePlayManager : MonoBehaviour
             Invoke("test", 0.5f);
         }
        
+    }
+
+    // Invoked by throwGrenade 0.5 s into the throw: the grenade appears at the player.
+    public void test()
+    {
+        Instantiate(grenade, player.transform.position, player.transform.rotation);
     }
 
     public void resetThrow() {
@@ -717,11 +721,13 @@ public class GamePlayManager : MonoBehaviour
 
     public void LevelComplete()
     {
+        // Runs once per level, whether Update or a DestinationPoint or GarbageTruck calls it.
+        if (oneTimeCheck)
+            return;
+        oneTimeCheck = true;
         TsAdsManager.ShowChartboost();
-        // Logged as activeLevel - 1 because the static may already have been advanced.
-        // LevelComplete runs before nextLevel is called here, so this number can be one below the
-        // level just played.
-        Analytics.LogLevelComplete(GameConstants.activeLevel - 1 );
+        // Logged before nextLevel below advances activeLevel, so this is the level just played.
+        Analytics.LogLevelComplete(GameConstants.activeLevel);
         levelCompletePanel.SetActive(true);
         GameConstants.isLevelComplete = true;
         // Must run after the analytics call above and before any restart, since restartGame relies
