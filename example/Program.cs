@@ -41,9 +41,10 @@ public static class Program
 		int set = step.IndexOf ('=');
 		string path = set >= 0 ? step.Substring (0, set) : parts[0];
 		string[] members = path.Split ('.');
-		Type type = typeof (GameConstants).Assembly.GetType (members[0]) ?? throw new ArgumentException ("no type " + members[0]);
-		object target = type.IsAbstract && type.IsSealed ? null : Engine.Active ().Select (o => o.GetComponent (type)).FirstOrDefault (c => c != null)
-			?? throw new ArgumentException ("no active " + type);
+		Type type = typeof (GameConstants).Assembly.GetType (members[0]);
+		object target = type == null ? Find (members[0]) : type.IsAbstract && type.IsSealed ? null
+			: Engine.Active ().Select (o => o.GetComponent (type)).FirstOrDefault (c => c != null) ?? throw new ArgumentException ("no active " + type);
+		type ??= typeof (GameObject);
 		for (int i = 1; i < members.Length; i++) {
 			MethodInfo method = type.GetMethods ().FirstOrDefault (m => m.Name == members[i]);
 			if (i == members.Length - 1 && method != null) {
@@ -73,5 +74,5 @@ public static class Program
 	static object Convert (string text, Type type) =>
 		type == typeof (GameObject) ? Find (text) : System.Convert.ChangeType (text, type, CultureInfo.InvariantCulture);
 
-	static GameObject Find (string name) => Engine.Active ().FirstOrDefault (o => o.name == name) ?? throw new ArgumentException ("no active object " + name);
+	static GameObject Find (string name) => Engine.Objects ().FirstOrDefault (o => o.name == name) ?? throw new ArgumentException ("no object " + name);
 }

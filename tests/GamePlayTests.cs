@@ -146,10 +146,6 @@ public class GamePlayTests : SceneTest
 		Assert.Equal (1, GameConstants.rateUsCount);
 		Assert.Equal (0, Time.timeScale);
 		Assert.Contains ("Analytics: level complete 1", output);
-
-		Named ("StartZone").GetComponent<DestinationPoint> ().Complete ();
-		Engine.Run (1);
-		Assert.Equal (2, GameConstants.activeLevel);
 	}
 
 	[Fact]

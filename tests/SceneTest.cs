@@ -30,7 +30,7 @@ public abstract class SceneTest
 		Advertisement.nextResult = null;
 	}
 
-	protected static GameObject Named (string name) => Engine.Active ().First (o => o.name == name);
+	protected static GameObject Named (string name) => Engine.Objects ().First (o => o.name == name);
 
 	// What the game printed while the action ran.
 	protected static string Output (Action action)

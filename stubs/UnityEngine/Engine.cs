@@ -50,6 +50,8 @@ namespace UnityEngine
 
 		public static List<GameObject> Active () => objects.Where (o => o.activeInHierarchy).ToList ();
 
+		public static List<GameObject> Objects () => objects.Where (o => !o.transform.root.gameObject.prefab).ToList ();
+
 		public static void Run (float seconds)
 		{
 			for (int i = 0; i < Math.Round (seconds / FrameTime); i++)
