@@ -50,6 +50,9 @@ namespace UnityEngine
 
 		public static List<GameObject> Active () => objects.Where (o => o.activeInHierarchy).ToList ();
 
+		// The components of the given type on active objects.
+		internal static IEnumerable<T> Components<T> () => Active ().SelectMany (o => o.components).OfType<T> ();
+
 		public static List<GameObject> Objects () => objects.Where (o => !o.transform.root.gameObject.prefab).ToList ();
 
 		public static void Run (float seconds)
@@ -74,7 +77,7 @@ namespace UnityEngine
 				}
 			if (Time.timeScale > 0) {
 				Broadcast ("FixedUpdate");
-				foreach (Rigidbody body in Active ().SelectMany (o => o.components).OfType<Rigidbody> ())
+				foreach (Rigidbody body in Components<Rigidbody> ())
 					if (!body.isKinematic)
 						body.transform.position += body.velocity * Time.deltaTime;
 				Contacts ();
@@ -109,7 +112,7 @@ namespace UnityEngine
 			return ready;
 		}
 
-		static List<MonoBehaviour> Behaviours () => Active ().SelectMany (o => o.components).OfType<MonoBehaviour> ().ToList ();
+		static List<MonoBehaviour> Behaviours () => Components<MonoBehaviour> ().ToList ();
 
 		static bool Runs (MonoBehaviour b) => b.Alive && b.enabled && b.started && b.gameObject.activeInHierarchy;
 
@@ -195,7 +198,7 @@ namespace UnityEngine
 		// OnTrigger* when either is a trigger, else OnCollision*. Colliders of one hierarchy don't touch.
 		static void Contacts ()
 		{
-			List<Collider> colliders = Active ().SelectMany (o => o.components).OfType<Collider> ().Where (c => c.enabled).ToList ();
+			List<Collider> colliders = Components<Collider> ().Where (c => c.enabled).ToList ();
 			var touching = new HashSet<(Collider, Collider)> ();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)

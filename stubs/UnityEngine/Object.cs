@@ -26,7 +26,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Clone (original, position, rotation);
 
-		public static T FindObjectOfType<T> () where T : Object => Engine.Active ().SelectMany (o => o.components).OfType<T> ().FirstOrDefault ();
+		public static T FindObjectOfType<T> () where T : Object => Engine.Components<T> ().FirstOrDefault ();
 
 		internal Object Copy () => (Object)MemberwiseClone ();
 

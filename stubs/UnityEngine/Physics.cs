@@ -41,6 +41,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static Collider[] OverlapSphere (Vector3 position, float radius) =>
-			Engine.Active ().SelectMany (o => o.components).OfType<Collider> ().Where (c => c.enabled && c.Touches (position, radius)).ToArray ();
+			Engine.Components<Collider> ().Where (c => c.enabled && c.Touches (position, radius)).ToArray ();
 	}
 }
