@@ -179,7 +179,7 @@ public class CharacterSelection : MonoBehaviour {
 		btnSound.Play ();
 		currentCharacter++;
 		// Wraps forward past the last slot back to 1. The switch reads characters[0..2], so the
-		// array needs at least three entries; with four entries, slot 4 hides all three.
+		// array needs at least three entries; slot 4, reached only with a fourth entry, shows it.
 		if (currentCharacter > characters.Length)
 			currentCharacter = 1;
 
@@ -190,6 +190,8 @@ public class CharacterSelection : MonoBehaviour {
 				characters [0].SetActive (true);
 				characters [1].SetActive (false);
 				characters [2].SetActive (false);
+				if (characters.Length > 3)
+					characters [3].SetActive (false);
 			lockImg.SetActive (false);
 			selectBtn.SetActive (true);
                     unlockBtn.SetActive(false);
@@ -237,6 +239,7 @@ public class CharacterSelection : MonoBehaviour {
                         characters[0].SetActive(false);
                         characters[1].SetActive(false);
                         characters[2].SetActive(false);
+                        characters[3].SetActive(true);
                         // Uses car3 while the other slots use car1 and car2, so each extra
                         // character has its own unlock flag.
                         if (PlayerPrefs.GetInt(GameConstants.car3) == 1)
@@ -312,6 +315,8 @@ public class CharacterSelection : MonoBehaviour {
 				characters [0].SetActive (false);
 				characters [1].SetActive (false);
 				characters [2].SetActive (true);
+				if (characters.Length > 3)
+					characters [3].SetActive (false);
 			if (PlayerPrefs.GetInt (GameConstants.car2) == 1) {
 						lockImg.SetActive(false);
 				selectBtn.SetActive (true);
@@ -328,6 +333,7 @@ public class CharacterSelection : MonoBehaviour {
                         characters[0].SetActive(false);
                         characters[1].SetActive(false);
                         characters[2].SetActive(false);
+                        characters[3].SetActive(true);
                         if (PlayerPrefs.GetInt(GameConstants.car3) == 1)
                         {
                             lockImg.SetActive(false);

@@ -57,9 +57,11 @@ public class MenuTests : SceneTest
 		var cs = Load<CharacterSelection> ("CharacterSelection");
 		cs.prevCar ();
 		Assert.Equal (4, cs.currentCharacter);
+		Assert.True (cs.characters[3].activeSelf);
 		cs.nextCar ();
 		Assert.Equal (1, cs.currentCharacter);
 		Assert.True (cs.characters[0].activeSelf);
+		Assert.False (cs.characters[3].activeSelf);
 	}
 
 	[Theory]
