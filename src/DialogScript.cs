@@ -33,6 +33,7 @@ public class DialogScript : MonoBehaviour
 		objBox.SetActive (false);
 		gpm.mainCanvas.SetActive (true);
 		gpm.playerControls.SetActive (true);
+		gpm.minimap.SetActive (true);
 	}
 	public void hideObjBox()
 	{
