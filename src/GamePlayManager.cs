@@ -125,6 +125,7 @@ public class GamePlayManager : MonoBehaviour
 
             case 2:
                 horseControls.SetActive(false);
+                horseCam.SetActive(false);
                 playerControls.SetActive(false);
                 playerHorse.SetActive(false);
                 playerRobot.SetActive(false);
@@ -132,6 +133,7 @@ public class GamePlayManager : MonoBehaviour
 
             case 3:
                 carControls.SetActive(false);
+                carCam.SetActive(false);
                 playerCar.SetActive(false);
                 playerRobot.SetActive(false);
                 playerControls.SetActive(false);

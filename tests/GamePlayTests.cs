@@ -56,6 +56,10 @@ public class GamePlayTests : SceneTest
 		Assert.Equal (new Vector3 (0, 3, 0), gm.playerHorse.transform.position);
 		Assert.True (gm.horseControls.activeSelf && !gm.playerControls.activeSelf && !gm.horceBtn.activeSelf);
 		Assert.Same (gm.playerHorse.transform, gm.minimap.GetComponent<bl_MMCompass> ().Target);
+		gm.transformBtn (3);
+		Engine.Run (1.2f);
+		Assert.False (gm.horseCam.activeSelf);
+		Assert.True (gm.carCam.activeSelf);
 	}
 
 	[Fact]
