@@ -194,6 +194,8 @@ public static class Scenes
 		Zone ("SandZone", "sand", false, -30, 20, gm);
 		Zone ("GrassZone", "Grass", true, -30, 30, gm);
 		Zone ("EndZone", "End", true, -30, 40, gm);
+		Zone ("StreetZone", "Street", true, -30, 50, gm).gameObject.AddComponent<MeshRenderer> ();
+		Body (Obj ("Stand", true, null, "stand", -40, 50), 0.5f);
 		Zone ("StartZone", "Start", true, -15, -15, gm);
 		Body (Obj ("Cargo", true, null, "cargo", -40, 30), 0.5f);
 

@@ -72,6 +72,7 @@ public class DestinationPoint : MonoBehaviour
 		{
 			if (countdown >= 6) {
 				if (oneTimeCheck == false) {
+					oneTimeCheck = true;
 					nextDestination.SetActive (true);
 					GameConstants.parkingCount++;
 					Destroy (this.gameObject);
@@ -98,6 +99,7 @@ public class DestinationPoint : MonoBehaviour
 		{
 			Material[] mats = this.gameObject.GetComponent<MeshRenderer> ().materials; this.gameObject.GetComponent<MeshRenderer> ().materials = mats;
 			GameConstants.parkingCount++;
+			oneTimeCheck = true;
 		}
 		if(this.gameObject.tag =="Grass"&& other.gameObject.tag =="cargo"&&oneTimeCheck == false )
 		{
