@@ -43,6 +43,8 @@ public class EnemyAI : MonoBehaviour {
 		gameObject.GetComponent<UnityEngine.AI.NavMeshAgent> ().Stop ();
 		gameObject.GetComponent<UnityEngine.AI.NavMeshAgent> ().isStopped = true;
 		GameConstants.enemyDeadCount = GameConstants.enemyDeadCount + 1;
+		// Ends the second enemy's stand and crouch cycle.
+		CancelInvoke ();
 		Invoke ("destroyEnemy", 3);
 	}
 	public void destroyEnemy()
@@ -116,7 +118,7 @@ public class EnemyAI : MonoBehaviour {
 	{
 		Debug.Log("other is: "+other.gameObject.tag +" other name is: "+other.gameObject.name);
 		if (other.gameObject.name == "hitBox") {
-			currentHealth = currentHealth - 50;
+			Damage (50);
 			playerDetected = true;
 			changeAnimatorBool ("playerDetected", true);
 		}

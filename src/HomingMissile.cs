@@ -73,6 +73,9 @@ public class HomingMissile : MonoBehaviour
     /// </summary>
     public IEnumerator OnCollisionEnter(Collision theCollision)
     {
+        // missileMod is gone once the missile has exploded, so a later contact does nothing.
+        if (missileMod == null)
+            yield break;
         if (theCollision.gameObject.tag == "target")
         {
             theCollision.collider.gameObject.GetComponent<EnemyAI>().Damage(100);

@@ -98,6 +98,8 @@ namespace UnityEngine
 
 		public void Invoke (string methodName, float time) => Engine.invokes.Add ((this, methodName, Engine.Now + time));
 
+		public void CancelInvoke () => Engine.invokes.RemoveAll (call => call.target == this);
+
 		public void StartCoroutine (string methodName) => StartCoroutine ((IEnumerator)Engine.Send (this, methodName));
 
 		public void StartCoroutine (IEnumerator routine) => Engine.Step (this, routine);
