@@ -22,7 +22,7 @@ public class LevelObjectTests : SceneTest
 		Assert.False (gm.mainCanvas.activeSelf || gm.playerControls.activeSelf || gm.minimap.activeSelf);
 		gm.dialogScript.hideDialogBox ();
 		Assert.False (gm.dialogScript.objBox.activeSelf);
-		Assert.True (gm.mainCanvas.activeSelf && gm.playerControls.activeSelf);
+		Assert.True (gm.mainCanvas.activeSelf && gm.playerControls.activeSelf && gm.minimap.activeSelf);
 	}
 
 	[Fact]
@@ -100,7 +100,8 @@ public class LevelObjectTests : SceneTest
 		Named ("hitBox").transform.position = enemy.transform.position;
 		Engine.Run (0.04f);
 		Assert.True (enemy.playerDetected);
-		Assert.Equal (-47, enemy.currentHealth);
+		Assert.True (enemy.isDead);
+		Assert.Equal (0, enemy.healthBar.value);
 	}
 
 	[Fact]
@@ -298,6 +299,21 @@ public class LevelObjectTests : SceneTest
 		Assert.Equal (1, GameConstants.parkingCount);
 		Assert.DoesNotContain (Engine.Active (), o => o.name == zone);
 		Assert.Equal (zone == "RollerZone", Named ("FinishZone").activeSelf);
+	}
+
+	[Fact]
+	public void StandInTheStreetCountsOnceOnLevelFour ()
+	{
+		Level (4);
+		GameObject stand = Named ("Stand");
+		Vector3 start = stand.transform.position;
+		for (int i = 0; i < 2; i++) {
+			stand.transform.position = Named ("StreetZone").transform.position;
+			Engine.Run (0.04f);
+			stand.transform.position = start;
+			Engine.Run (0.04f);
+		}
+		Assert.Equal (1, GameConstants.parkingCount);
 	}
 
 	[Fact]
