@@ -27,11 +27,11 @@ public class CutSceneScript : MonoBehaviour {
 		// later and mainMenu 1.2 s after fade2.
 		Invoke ("fade", 7);
 		meteorSound[0].Play();
-		Invoke ("test", 2);
+		Invoke ("playThirdMeteorSound", 2);
 		meteorSound[1].PlayDelayed(1);
 	}
 
-	public void test()
+	public void playThirdMeteorSound()
 	{
 		meteorSound [2].Play ();
 	}

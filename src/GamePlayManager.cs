@@ -324,13 +324,13 @@ public class GamePlayManager : MonoBehaviour
           
             player.GetComponent<Animator>().SetBool("isThrow", true);
             GameConstants.grenadeCheck = true;
-            Invoke("test", 0.5f);
+            Invoke("spawnGrenade", 0.5f);
         }
        
     }
 
     // Invoked by throwGrenade 0.5 s into the throw: the grenade appears at the player.
-    public void test()
+    public void spawnGrenade()
     {
         Instantiate(grenade, player.transform.position, player.transform.rotation);
     }
@@ -450,35 +450,35 @@ public class GamePlayManager : MonoBehaviour
              // This check is true on every frame while the count holds, so many Invokes stack up.
              // They all just set the same flag, and oneTimeCheck makes LevelComplete run only
              // once.
-             Invoke("testing", 2f);
+             Invoke("setLevelComplete", 2f);
         }
         if (GameConstants.activeLevel == 2 && GameConstants.enemyDeadCount == 2 )
         {
-            Invoke("testing", 2f);
+            Invoke("setLevelComplete", 2f);
         }
         if (GameConstants.activeLevel == 3 && GameConstants.enemyDeadCount == 3)
         {
-            Invoke("testing", 2f);
+            Invoke("setLevelComplete", 2f);
         }
         if (GameConstants.activeLevel == 4 && GameConstants.enemyDeadCount == 4)
         {
-            Invoke("testing", 2f);
+            Invoke("setLevelComplete", 2f);
         }
         if (GameConstants.activeLevel == 5 && GameConstants.enemyDeadCount == 5)
         {
-            Invoke("testing", 2f);
+            Invoke("setLevelComplete", 2f);
         }
         if (GameConstants.activeLevel == 6 && GameConstants.enemyDeadCount == 6)
         {
-            Invoke("testing", 2f);
+            Invoke("setLevelComplete", 2f);
         }
         if (GameConstants.activeLevel == 7 && GameConstants.enemyDeadCount == 7)
         {
-            Invoke("testing", 2f);
+            Invoke("setLevelComplete", 2f);
         }
         if (GameConstants.activeLevel == 8 && GameConstants.enemyDeadCount == 8)
         {
-            Invoke("testing", 2f);
+            Invoke("setLevelComplete", 2f);
         }
 
        
@@ -496,7 +496,7 @@ public class GamePlayManager : MonoBehaviour
       
     }
 
-    public void testing() {
+    public void setLevelComplete() {
         GameConstants.isLevelComplete = true;
     }
 
@@ -555,7 +555,7 @@ public class GamePlayManager : MonoBehaviour
         // pauseCheck is cleared 0.4 s later so the tap that resumed the game is not read as
         // gameplay input. Invoke runs on scaled time, so it only works after timeScale is back to
         // 1.
-        Invoke("testing1", 0.4f);
+        Invoke("clearPauseCheck", 0.4f);
         BtnSound.Play();
         Time.timeScale              = 1f;
         minimap.SetActive(true);
@@ -563,7 +563,7 @@ public class GamePlayManager : MonoBehaviour
         pausePanel.SetActive(false);
     }
 
-    public void testing1() {
+    public void clearPauseCheck() {
         GameConstants.pauseCheck = false;
     }
 
