@@ -129,7 +129,6 @@ public class DestinationPoint : MonoBehaviour
 				nextDestination.SetActive (true);
 				Destroy (this.gameObject);
 				oneTimeCheck = true;
-				oneTimeCheck = true;
 			}
 		}
 

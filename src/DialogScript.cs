@@ -56,7 +56,6 @@ public class DialogScript : MonoBehaviour
 	{
 		okBtn.SetActive (false);
 		this.gameObject.SetActive (true);
-		this.gameObject.SetActive (true);
 		gpm.mainCanvas.SetActive (false);
 
 		story = textToShow;

@@ -614,9 +614,8 @@ public class GamePlayManager : MonoBehaviour
         {
             GameConstants.activeLevel++;
 
-            int temp = GameConstants.activeLevel;
-            Debug.Log("temp: " + temp);
-            PlayerPrefs.SetInt(GameConstants.unlockedLevels, temp);
+            Debug.Log("temp: " + GameConstants.activeLevel);
+            PlayerPrefs.SetInt(GameConstants.unlockedLevels, GameConstants.activeLevel);
             PlayerPrefs.Save();
         }
         else
